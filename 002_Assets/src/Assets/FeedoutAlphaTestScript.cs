@@ -1,0 +1,12 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class FeedoutAlphaTestScript : MonoBehaviour
+{
+	public virtual new void Main()
+	{
+	}
+}

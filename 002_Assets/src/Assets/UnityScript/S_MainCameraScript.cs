@@ -1,0 +1,27 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityEngine.UI;
+[Serializable]
+public class S_MainCameraScript : MonoBehaviour
+{
+    public RectTransform canvas;
+    public virtual void Start()
+    {
+        float height;
+        height = Screen.height;
+        float width;
+        width = Screen.width;
+        float halfWidth;
+        halfWidth = canvas.rect.width / 2f;
+        float distance;
+        distance = Mathf.Abs(this.GetComponent<Camera>().transform.position.z) - Mathf.Abs(canvas.position.z);
+        float fieldOfView;
+        fieldOfView = Mathf.Atan2(halfWidth, distance) * 57.29578f * 2;
+        fieldOfView *= height / width;
+    }
+
+    public virtual void Main()
+    {
+    }
+}
