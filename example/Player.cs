@@ -13,7 +13,7 @@ public static class Player
 		string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return;
-		string scene = Engine.sceneName;
+		GameObject first = Engine.objects.Count > 0 ? Engine.objects[0] : null;
 		int frames = 1;
 		switch (words[0])
 		{
@@ -55,7 +55,7 @@ public static class Player
 			Show(output);
 		if (words[0] == "blocks")
 			Blocks(output);
-		if (Engine.sceneName != scene && !Engine.quit)
+		if (Engine.objects.Count > 0 && (object)Engine.objects[0] != first && !Engine.quit)
 		{
 			Engine.Frame();
 			output.WriteLine("scene " + Engine.sceneName);

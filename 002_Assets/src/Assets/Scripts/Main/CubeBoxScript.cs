@@ -1160,11 +1160,12 @@ public class CubeBoxScript : MonoBehaviour
 					Transform child;
 					foreach (string part in new string[] {"Top","Bottom","Right","Left","Front","Back"}) {
 						child = block.transform.Find (part);
+						int num = (part == "Front" || part == "Back") ? getTargetBlocksCountXY (x, y, z) : (part == "Top" || part == "Bottom") ? getTargetBlocksCountXZ (x, y, z) : getTargetBlocksCountYZ (x, y, z);
 						if (child.GetComponent<Renderer>() != null)
 							if (block.tag == "NumberBlock")
-								child.GetComponent<Renderer>().material = transparent_materials [map [x, y, z]];
+								child.GetComponent<Renderer>().material = transparent_materials [num];
 							else if (block.tag == "SelectedNumberBlock")
-								child.GetComponent<Renderer>().material = selected_materials [map [x, y, z]];
+								child.GetComponent<Renderer>().material = selected_materials [num];
 					}
 				}
 	}
