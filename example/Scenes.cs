@@ -251,7 +251,7 @@ public static class Scenes
 			button.mouseDown(new Callback(g => { holds = 0; status.text = "mouse down"; }));
 			button.hold(new Callback(g => status.text = "held " + ++holds + " frames"));
 			button.mouseUp(new Callback(g => status.text = "mouse up"));
-			button.click(new Callback(g => status.text = "clicked after " + holds + " held frames"));
+			button.click(new Callback(g => status.text += ", clicked after " + holds + " held frames"));
 			gui.Toggle("Sound", new Hash { { "margin-top", "10px" } }).change(new Callback(g => status.text = "Sound " + g.value));
 			gui.TextField("", new Hash { { "width", "300px" } }).change(new Callback(g => status.text = "typed " + g.value));
 			gui.Box("a box, below the field", new Hash { { "margin-top", "20px" } });

@@ -140,6 +140,14 @@ public partial class KGUI : MonoBehaviour
         guis.Push(_BB);
         return _BB;
     }
+    public virtual KGUI.KBox Box(string text) { return Box(text, (Hash)null); }
+    public virtual KGUI.KBox Box(string text, Hash style)
+    {
+        KGUI me = this;
+        KGUI.KBox _BB = new KGUI.KBox(text, me.stylePreProcess(style));
+        guis.Push(_BB);
+        return _BB;
+    }
     private Hash stylePreProcess(Hash style)
     {
         Hash s = null;
