@@ -89,8 +89,6 @@ namespace Boo.Lang.Runtime
 				return (bool)value;
 			if (IsNumber(value))
 				return Convert.ToDouble(value, CultureInfo.InvariantCulture) != 0;
-			if (value is string)
-				return ((string)value).Length > 0;
 			return true;
 		}
 	}

@@ -27,7 +27,6 @@ namespace UnityEngine
 
 	public class GUIStyle
 	{
-		public string name = "";
 		public RectOffset padding = new RectOffset();
 		public int fontSize;
 		public FontStyle fontStyle;
@@ -37,7 +36,6 @@ namespace UnityEngine
 
 		public GUIStyle(GUIStyle other)
 		{
-			name = other.name;
 			padding = new RectOffset(other.padding.left, other.padding.right, other.padding.top, other.padding.bottom);
 			fontSize = other.fontSize;
 			fontStyle = other.fontStyle;
@@ -52,10 +50,10 @@ namespace UnityEngine
 			return new GUIStyleState { textColor = s.textColor, background = s.background };
 		}
 
-		// A style of the skin by its name; the stand-in's skin is plain.
+		// A style of the skin by its name; the stand-in's skin is plain, the same for every name.
 		public static implicit operator GUIStyle(string str)
 		{
-			return new GUIStyle { name = str };
+			return new GUIStyle();
 		}
 	}
 

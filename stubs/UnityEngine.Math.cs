@@ -154,7 +154,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
-		public float distance;
 	}
 
 	public static class Physics
@@ -176,7 +175,6 @@ namespace UnityEngine
 				{
 					best = near;
 					hit.collider = box;
-					hit.distance = near;
 					hit.point = ray.origin + ray.direction * near;
 				}
 			}
