@@ -40,7 +40,7 @@ public static class Player
 				Engine.Keys(line.Trim().Substring(5));
 				break;
 			case "touch":
-				Touch(line, output);
+				Touch(line);
 				break;
 			case "wait":
 				frames = Math.Max(1, (int)Math.Round(Number(words, 1) * 30));
@@ -64,11 +64,10 @@ public static class Player
 
 	static float Number(string[] words, int index)
 	{
-		string[] all = string.Join(" ", words).Split(' ');
-		return float.Parse(all[index], CultureInfo.InvariantCulture);
+		return float.Parse(words[index], CultureInfo.InvariantCulture);
 	}
 
-	static void Touch(string line, TextWriter output)
+	static void Touch(string line)
 	{
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		TouchPhase phase = w[1] == "began" ? TouchPhase.Began : w[1] == "moved" ? TouchPhase.Moved : TouchPhase.Ended;

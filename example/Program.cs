@@ -18,7 +18,14 @@ public static class Program
 		Console.WriteLine("scene " + Engine.sceneName);
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
-			Player.Run(line, Console.Out);
+			try
+			{
+				Player.Run(line, Console.Out);
+			}
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+			{
+				Console.WriteLine("bad command: " + line);
+			}
 	}
 
 	static void Prefs(string key, string value)
