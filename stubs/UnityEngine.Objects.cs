@@ -162,7 +162,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 
-		internal override bool isNull { get { return destroyed || gameObject.destroyed; } }
+		internal override bool isNull { get { return gameObject.destroyed; } }
 
 		public Transform transform { get { return gameObject.transform; } }
 
