@@ -161,12 +161,12 @@ public static class Player
 	static void Blocks(TextWriter output)
 	{
 		GameObject blocks = GameObject.Find("Blocks");
-		Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
 		if (blocks == null)
 		{
 			output.WriteLine("no blocks");
 			return;
 		}
+		Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
 		foreach (Transform block in blocks.transform)
 		{
 			string line = block.name + " " + block.tag;

@@ -7,6 +7,7 @@ public class TitleTests
 	public void TitleOpensEachSceneTheHelpPageAndExits()
 	{
 		Game g = new Game("Title");
+		Assert.Contains("no blocks", g.Run("blocks"));
 		Assert.Contains("scene Ranking", g.Run("press Ranking"));
 		Assert.Contains("scene Title", g.Run("press Back"));
 		Assert.Contains("scene Settings", g.Run("press Settings"));
