@@ -17,9 +17,9 @@ public class KGUITests
 	{
 		KGUI.KStyle s = new KGUI.KStyle();
 		s.calcUnits();
-		Assert.Equal(new[] { 72f, 128f, 72f, 128f, 12f, 24f, 7f, 2.5f, 15f, 9f }, new[] {
+		Assert.Equal(new[] { 72f, 128f, 72f, 128f, 12f, 24f, 7f, 2.5f, 15f, 5f, 9f }, new[] {
 			s.getFloatW("10%"), s.getFloatH("10%"), s.getFloatH("10%w"), s.getFloatW("10%h"), s.getFloatW("12px"),
-			s.getFloatW("12dp"), s.getFloatW(7), s.getFloatH(2.5), s.getFloatW("15"), s.getFloatW(new Fn()) });
+			s.getFloatW("12dp"), s.getFloatW(7), s.getFloatH(2.5), s.getFloatW("15"), s.getFloatW("5"), s.getFloatW(new Fn()) });
 	}
 
 	[Fact]

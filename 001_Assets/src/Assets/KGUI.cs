@@ -553,23 +553,23 @@ public partial class KGUI : MonoBehaviour
 					object temp13 = value;
 					if (!(value is string)) { temp13 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp13, typeof(string)); }
 					string s = (string)(temp13);
-					if (s.IndexOf("%") == s.Length - 1)
+					if (s.EndsWith("%"))
 					{ temp = global::UnityScript.Lang.UnityBuiltins.parseFloat(s.Substring(0, s.Length - 1)) * unit; }
 					else
 					{
-						if (s.IndexOf("%w") == s.Length - 2)
+						if (s.EndsWith("%w"))
 						{ temp = global::UnityScript.Lang.UnityBuiltins.parseFloat(s.Substring(0, s.Length - 2)) * unitW; }
 						else
 						{
-							if (s.IndexOf("%h") == s.Length - 2)
+							if (s.EndsWith("%h"))
 							{ temp = global::UnityScript.Lang.UnityBuiltins.parseFloat(s.Substring(0, s.Length - 2)) * unitH; }
 							else
 							{
-								if (s.IndexOf("px") == s.Length - 2)
+								if (s.EndsWith("px"))
 								{ temp = global::UnityScript.Lang.UnityBuiltins.parseFloat(s.Substring(0, s.Length - 2)); }
 								else
 								{
-									if (s.IndexOf("dp") == s.Length - 2)
+									if (s.EndsWith("dp"))
 									{ temp = global::UnityScript.Lang.UnityBuiltins.parseFloat(s.Substring(0, s.Length - 2)) * unitDP; }
 									else
 									{ temp = global::UnityScript.Lang.UnityBuiltins.parseFloat(s); }
