@@ -35,65 +35,58 @@ public partial class KGUI : MonoBehaviour
     public virtual KGUI.KButton Button(string text) { return Button(text, (Hash)null); }
     public virtual KGUI.KButton Button(string text, Hash style)
     {
-        KGUI me = this;
-        KGUI.GUIBase _BB = new KGUI.KButton(text, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return ((KGUI.KButton)(_BB));
+        KGUI.KButton gui = new KGUI.KButton(text, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
     public virtual KGUI.KLabel Label(string text) { return Label(text, (Hash)null); }
     public virtual KGUI.KLabel Label(string text, Hash style)
-    { //method label
-        KGUI me = this;
-        KGUI.GUIBase _BB = new KGUI.KLabel(text, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return ((KGUI.KLabel)(_BB));
+    {
+        KGUI.KLabel gui = new KGUI.KLabel(text, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
 
     public virtual KGUI.KTextField TextField(string defText) { return TextField(defText, (Hash)null); }
     public virtual KGUI.KTextField TextField(string defText, Hash style)
     {
-        KGUI me = this;
-        KGUI.KTextField _BB = new KGUI.KTextField(defText, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return _BB;
+        KGUI.KTextField gui = new KGUI.KTextField(defText, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
     public virtual KGUI.KTextArea TextArea(string defText) { return TextArea(defText, (Hash)null); }
     public virtual KGUI.KTextArea TextArea(string defText, Hash style)
     {
-        KGUI me = this;
-        KGUI.KTextArea _BB = new KGUI.KTextArea(defText, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return _BB;
+        KGUI.KTextArea gui = new KGUI.KTextArea(defText, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
     public virtual KGUI.KToggle Toggle(string text) { return Toggle(text, false, (Hash)null); }
     public virtual KGUI.KToggle Toggle(string text, bool defValue) { return Toggle(text, defValue, (Hash)null); }
     public virtual KGUI.KToggle Toggle(string text, Hash style) { return Toggle(text, false, style); }
     public virtual KGUI.KToggle Toggle(string text, bool defValue, Hash style)
     {
-        KGUI me = this;
-        KGUI.KToggle _BB = new KGUI.KToggle(text, defValue, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return _BB;
+        KGUI.KToggle gui = new KGUI.KToggle(text, defValue, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
     public virtual KGUI.KToolbar Toolbar(string[] texts) { return Toolbar(texts, 0, (Hash)null); }
     public virtual KGUI.KToolbar Toolbar(string[] texts, int defValue) { return Toolbar(texts, defValue, (Hash)null); }
     public virtual KGUI.KToolbar Toolbar(string[] texts, Hash style) { return Toolbar(texts, 0, style); }
     public virtual KGUI.KToolbar Toolbar(string[] texts, int defValue, Hash style)
     {
-        KGUI me = this;
-        KGUI.KToolbar _BB = new KGUI.KToolbar(texts, defValue, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return _BB;
+        KGUI.KToolbar gui = new KGUI.KToolbar(texts, defValue, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
     public virtual KGUI.KSelectionGrid SelectionGrid(string[] texts, int cols) { return SelectionGrid(texts, cols, 0, (Hash)null); }
     public virtual KGUI.KSelectionGrid SelectionGrid(string[] texts, int cols, int defValue) { return SelectionGrid(texts, cols, defValue, (Hash)null); }
     public virtual KGUI.KSelectionGrid SelectionGrid(string[] texts, int cols, Hash style) { return SelectionGrid(texts, cols, 0, style); }
     public virtual KGUI.KSelectionGrid SelectionGrid(string[] texts, int cols, int defValue, Hash style)
     {
-        KGUI me = this;
-        KGUI.KSelectionGrid _BB = new KGUI.KSelectionGrid(texts, cols, defValue, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return _BB;
+        KGUI.KSelectionGrid gui = new KGUI.KSelectionGrid(texts, cols, defValue, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
 
     public virtual KGUI.KHorizontalSlider HorizontalSlider() { return HorizontalSlider(0, 1, 0, (Hash)null); }
@@ -102,10 +95,9 @@ public partial class KGUI : MonoBehaviour
     public virtual KGUI.KHorizontalSlider HorizontalSlider(float leftValue, float rightValue, Hash style) { return HorizontalSlider(leftValue, rightValue, 0, style); }
     public virtual KGUI.KHorizontalSlider HorizontalSlider(float leftValue, float rightValue, float defValue, Hash style)
     {
-        KGUI me = this;
-        KGUI.KHorizontalSlider _BB = new KGUI.KHorizontalSlider(leftValue, rightValue, defValue, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return _BB;
+        KGUI.KHorizontalSlider gui = new KGUI.KHorizontalSlider(leftValue, rightValue, defValue, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
     public virtual KGUI.KVerticalSlider VerticalSlider() { return VerticalSlider(0, 1, 0, (Hash)null); }
     public virtual KGUI.KVerticalSlider VerticalSlider(float topValue, float bottomValue) { return VerticalSlider(topValue, bottomValue, 0, (Hash)null); }
@@ -113,10 +105,9 @@ public partial class KGUI : MonoBehaviour
     public virtual KGUI.KVerticalSlider VerticalSlider(float topValue, float bottomValue, Hash style) { return VerticalSlider(topValue, bottomValue, 0, style); }
     public virtual KGUI.KVerticalSlider VerticalSlider(float topValue, float bottomValue, float defValue, Hash style)
     {
-        KGUI me = this;
-        KGUI.KVerticalSlider _BB = new KGUI.KVerticalSlider(topValue, bottomValue, defValue, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return _BB;
+        KGUI.KVerticalSlider gui = new KGUI.KVerticalSlider(topValue, bottomValue, defValue, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
     public virtual KGUI.KHorizontalScrollbar HorizontalScrollbar() { return HorizontalScrollbar(0.1f, 0, 1, 0, (Hash)null); }
     public virtual KGUI.KHorizontalScrollbar HorizontalScrollbar(float size, float leftValue, float rightValue) { return HorizontalScrollbar(size, leftValue, rightValue, 0, (Hash)null); }
@@ -124,10 +115,9 @@ public partial class KGUI : MonoBehaviour
     public virtual KGUI.KHorizontalScrollbar HorizontalScrollbar(float size, float leftValue, float rightValue, Hash style) { return HorizontalScrollbar(size, leftValue, rightValue, 0, style); }
     public virtual KGUI.KHorizontalScrollbar HorizontalScrollbar(float size, float leftValue, float rightValue, float defValue, Hash style)
     {
-        KGUI me = this;
-        KGUI.KHorizontalScrollbar _BB = new KGUI.KHorizontalScrollbar(size, leftValue, rightValue, defValue, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return _BB;
+        KGUI.KHorizontalScrollbar gui = new KGUI.KHorizontalScrollbar(size, leftValue, rightValue, defValue, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
     public virtual KGUI.KVerticalScrollbar VerticalScrollbar() { return VerticalScrollbar(0.1f, 0, 1, 0, (Hash)null); }
     public virtual KGUI.KVerticalScrollbar VerticalScrollbar(float size, float topValue, float bottomValue) { return VerticalScrollbar(size, topValue, bottomValue, 0, (Hash)null); }
@@ -135,18 +125,16 @@ public partial class KGUI : MonoBehaviour
     public virtual KGUI.KVerticalScrollbar VerticalScrollbar(float size, float topValue, float bottomValue, Hash style) { return VerticalScrollbar(size, topValue, bottomValue, 0, style); }
     public virtual KGUI.KVerticalScrollbar VerticalScrollbar(float size, float topValue, float bottomValue, float defValue, Hash style)
     {
-        KGUI me = this;
-        KGUI.KVerticalScrollbar _BB = new KGUI.KVerticalScrollbar(size, topValue, bottomValue, defValue, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return _BB;
+        KGUI.KVerticalScrollbar gui = new KGUI.KVerticalScrollbar(size, topValue, bottomValue, defValue, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
     public virtual KGUI.KBox Box(string text) { return Box(text, (Hash)null); }
     public virtual KGUI.KBox Box(string text, Hash style)
     {
-        KGUI me = this;
-        KGUI.KBox _BB = new KGUI.KBox(text, me.stylePreProcess(style));
-        guis.Push(_BB);
-        return _BB;
+        KGUI.KBox gui = new KGUI.KBox(text, stylePreProcess(style));
+        guis.Push(gui);
+        return gui;
     }
     private Hash stylePreProcess(Hash style)
     {
@@ -157,16 +145,12 @@ public partial class KGUI : MonoBehaviour
         }
         else
         {
-            object temp4 = style.Clone();
-            if (!(temp4 is Hash)) { temp4 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp4, typeof(Hash)); }
-            s = (Hash)(temp4);
+            s = (Hash)style.Clone();
         }
 
         if (guis.length > 0)
         {
-            object temp5 = guis[guis.length - 1];
-            if (!(temp5 is KGUI.GUIBase)) { temp5 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp5, typeof(KGUI.GUIBase)); }
-            KGUI.GUIBase g = (KGUI.GUIBase)(temp5);
+            KGUI.GUIBase g = (KGUI.GUIBase)guis[guis.length - 1];
             if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(s["left"], null) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(s["right"], null))
                 s["left"] = new FloatCallable( g.getLeft );
             if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(s["top"], null) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(s["bottom"], null))
@@ -180,7 +164,7 @@ public partial class KGUI : MonoBehaviour
     }
     public static int hexToDec(string hex)
     {
-        int digit = new int();
+        int digit = 0;
         string c1 = hex.Substring(0, 1);
         if (c1 == "0") { digit = 0; }	else
         {
@@ -237,10 +221,10 @@ public partial class KGUI : MonoBehaviour
         Color q;
         if (hex.Length < 6) { q = new Color(0, 0, 0, 0); }	else
         {
-            int r = new int();
-            int g = new int();
-            int b = new int();
-            int a = new int();
+            int r = 0;
+            int g = 0;
+            int b = 0;
+            int a = 0;
             r = KGUI.hexToDec(hex.Substring(0, 1)) * 16;
             r = r + KGUI.hexToDec(hex.Substring(1, 1));
             g = KGUI.hexToDec(hex.Substring(2, 1)) * 16;
@@ -263,9 +247,7 @@ public partial class KGUI : MonoBehaviour
 
         global::System.Collections.IEnumerator enumerator = Boo.Lang.Runtime.RuntimeServices.GetEnumerable( guis).GetEnumerator();
 		while (enumerator.MoveNext()) {
-			object temp10 = enumerator.Current;
-			if (!(temp10 is KGUI.GUIBase)) { temp10 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp10, typeof(KGUI.GUIBase)); }
-			guiBase = (KGUI.GUIBase)(temp10);
+			guiBase = (KGUI.GUIBase)enumerator.Current;
 			guiBase.draw( );
 			if (GUI.changed)
 				guiBase.checkChange( );
@@ -541,7 +523,7 @@ public partial class KGUI : MonoBehaviour
 
 		public virtual float getFloat(object value, float unit)
 		{
-			float temp = new float();
+			float temp = 0;
 			System.Type T = UnityScript.Lang.UnityRuntimeServices.GetTypeOf(value);
 
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(T, typeof(int)) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(T, typeof(float)) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(T, typeof(double)))
@@ -550,9 +532,7 @@ public partial class KGUI : MonoBehaviour
 			{
 				if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(T, typeof(string)))
 				{
-					object temp13 = value;
-					if (!(value is string)) { temp13 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp13, typeof(string)); }
-					string s = (string)(temp13);
+					string s = (string)value;
 					if (s.EndsWith("%"))
 					{ temp = global::UnityScript.Lang.UnityBuiltins.parseFloat(s.Substring(0, s.Length - 1)) * unit; }
 					else
@@ -599,7 +579,7 @@ public partial class KGUI : MonoBehaviour
 
 		public virtual float getFloat(object value)
 		{
-			return this.getFloat(value, (float)(1));
+			return this.getFloat(value, 1);
 		}
 		public virtual float getFloatW(object value)
 		{
@@ -619,17 +599,13 @@ public partial class KGUI : MonoBehaviour
 
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(T, typeof(Texture2D)))
 			{
-				object temp14 = value;
-				if (!(value is Texture2D)) { temp14 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp14, typeof(Texture2D)); }
-				texture = (Texture2D)(temp14);
+				texture = (Texture2D)value;
 			}
 			else
 			{
 				if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(T, typeof(string)))
 				{
-					object temp15 = value;
-					if (!(value is string)) { temp15 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp15, typeof(string)); }
-					texture = (Resources.Load((string)(temp15))) as Texture2D;
+					texture = Resources.Load((string)value) as Texture2D;
 				}
 				else
 				{
@@ -637,9 +613,7 @@ public partial class KGUI : MonoBehaviour
 					{
 						try
 						{
-							object temp16 = (value as Boo.Lang.ICallable).Call(new object[] { });
-							if (!(temp16 is Texture2D)) { temp16 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp16, typeof(Texture2D)); }
-							texture = (Texture2D)(temp16);
+							texture = (Texture2D)(value as Boo.Lang.ICallable).Call(new object[] { });
 						}
 						catch (System.Exception)
 						{
@@ -667,10 +641,7 @@ public partial class KGUI : MonoBehaviour
 			{
 				if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(T, typeof(string)))
 				{
-					object temp17 = value;
-					if (!(value is string)) { temp17 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp17, typeof(string)); }
-					string s = (string)(temp17);
-					color = KGUI.getColorByHex(s);
+					color = KGUI.getColorByHex((string)value);
 				}
 				else
 				{
@@ -703,19 +674,14 @@ public partial class KGUI : MonoBehaviour
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(T, typeof(KGUI.KStyleState)))
 			{
 				Debug.Log("getKStyleState(); KStyleState");
-				object temp18 = value;
-				if (!(value is KGUI.KStyleState)) { temp18 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp18, typeof(KGUI.KStyleState)); }
-				state = (KGUI.KStyleState)(temp18);
+				state = (KGUI.KStyleState)value;
 			}
 			else
 			{
 				if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(T, typeof(Hash)))
 				{
 					Debug.Log("getKStyleState(); Boo.Lang.Hash");
-					object temp19 = value;
-					if (!(value is Hash)) { temp19 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp19, typeof(Hash)); }
-					Hash h = (Hash)(temp19);
-					state = new KGUI.KStyleState(h);
+					state = new KGUI.KStyleState((Hash)value);
 				}
 				else
 				{
@@ -724,9 +690,7 @@ public partial class KGUI : MonoBehaviour
 					{
 						try
 						{
-							object temp20 = (value as Boo.Lang.ICallable).Call(new object[] { });
-							if (!(temp20 is KGUI.KStyleState)) { temp20 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp20, typeof(KGUI.KStyleState)); }
-							state = (KGUI.KStyleState)(temp20);
+							state = (KGUI.KStyleState)(value as Boo.Lang.ICallable).Call(new object[] { });
 						}
 						catch (System.Exception e)
 						{
@@ -1138,9 +1102,7 @@ public partial class KGUI : MonoBehaviour
 		public override void draw()
 		{
 			base.draw("textfield");
-			object temp37 = this.value;
-			if (!(temp37 is string)) { temp37 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp37, typeof(string)); }
-			this.value = GUI.TextField(this.position, (string)(temp37), this.guiStyle);
+			this.value = GUI.TextField(this.position, (string)Boo.Lang.Runtime.RuntimeServices.Coerce(this.value, typeof(string)), this.guiStyle);
 		}
 	}
 
@@ -1155,9 +1117,7 @@ public partial class KGUI : MonoBehaviour
 		public override void draw()
 		{
 			base.draw("textarea");
-			object temp38 = this.value;
-			if (!(temp38 is string)) { temp38 = Boo.Lang.Runtime.RuntimeServices.Coerce(temp38, typeof(string)); }
-			this.value = GUI.TextArea(this.position, (string)(temp38), this.guiStyle);
+			this.value = GUI.TextArea(this.position, (string)Boo.Lang.Runtime.RuntimeServices.Coerce(this.value, typeof(string)), this.guiStyle);
 		}
 	}
 
