@@ -6,7 +6,7 @@ using UnityScript.Lang;
 [Serializable]
 public class FeedoutAlphaTestScript : MonoBehaviour
 {
-	public virtual new void Main()
+	public virtual void Main()
 	{
 	}
 }

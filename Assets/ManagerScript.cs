@@ -66,7 +66,7 @@ public class ManagerScript : MonoBehaviour
 		timer_status = TIMER_STATUS_RESET;
 	}
 
-	public virtual new void Start()
+	public virtual void Start()
 	{
 		pauseCanvas.enabled = false;
 		gameOverCanvas.enabled = false;
@@ -78,7 +78,7 @@ public class ManagerScript : MonoBehaviour
 		settingsScript.loadSettings();
 	}
 
-	public virtual new void Update()
+	public virtual void Update()
 	{
 		if (shield_flag && !(UnityEngine.Time.time <= shield_time))
 		{
@@ -230,7 +230,7 @@ public class ManagerScript : MonoBehaviour
 		tapShieldCanvas.enabled = true;
 	}
 
-	public virtual new void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -16,7 +16,7 @@ public class MenuScript : MonoBehaviour
 		}
 	}
 
-	public virtual new void Main()
+	public virtual void Main()
 	{
 	}
 }

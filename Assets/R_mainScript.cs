@@ -28,7 +28,7 @@ public class R_mainScript : MonoBehaviour
 		score_texts = new Text[10];
 	}
 
-	public virtual new void Start()
+	public virtual void Start()
 	{
 		settingsScript = (SettingsScript)UnityEngine.Object.FindObjectOfType(typeof(SettingsScript));
 		scoreManager = (ScoreManagerScript)UnityEngine.Object.FindObjectOfType(typeof(ScoreManagerScript));
@@ -87,7 +87,7 @@ public class R_mainScript : MonoBehaviour
 		Application.LoadLevel("Title");
 	}
 
-	public virtual new void Main()
+	public virtual void Main()
 	{
 	}
 }

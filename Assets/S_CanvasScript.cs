@@ -37,7 +37,7 @@ public class S_CanvasScript : MonoBehaviour
 
 	private SettingsScript settingsManager;
 
-	public virtual new void Start()
+	public virtual void Start()
 	{
 		settingsManager = (SettingsScript)UnityEngine.Object.FindObjectOfType(typeof(SettingsScript));
 		viewSettings();
@@ -220,7 +220,7 @@ public class S_CanvasScript : MonoBehaviour
 		Application.LoadLevel("Title");
 	}
 
-	public virtual new void Main()
+	public virtual void Main()
 	{
 	}
 }
