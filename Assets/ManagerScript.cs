@@ -122,34 +122,28 @@ public class ManagerScript : MonoBehaviour
 		gameClearCanvas.enabled = true;
 		play_status = PLAY_STATUS_ENDED;
 		timer_status = TIMER_STATUS_PAUSE;
-		int time = default(int);
-		time = UnityBuiltins.parseInt(timeText.text);
-		int minutes = default(int);
-		minutes = (int)Mathf.Floor((float)time / 60f);
-		int seconds = default(int);
-		seconds = time % 60;
-		string secondsText = default(string);
-		secondsText = RuntimeServices.op_Addition(string.Empty, (object)seconds);
+		int time = UnityBuiltins.parseInt(timeText.text);
+		int minutes = (int)Mathf.Floor(time / 60f);
+		int seconds = time % 60;
+		string secondsText = RuntimeServices.op_Addition(string.Empty, seconds);
 		if (secondsText.Length == 1)
 			secondsText = RuntimeServices.op_Addition("0", secondsText);
-		int difficulty = RuntimeServices.UnboxInt32(settingsScript.values[(object)"difficulty"]);
-		int rank = default(int);
-		rank = scoreManager.getRankingOf(difficulty, time);
-		int rankValue = rank;
-		string rankText = default(string);
-		if (rankValue == 0)
+		int difficulty = RuntimeServices.UnboxInt32(settingsScript.values["difficulty"]);
+		int rank = scoreManager.getRankingOf(difficulty, time);
+		string rankText;
+		if (rank == 0)
 			rankText = string.Empty;
-		else if (rankValue == 1)
+		else if (rank == 1)
 			rankText = "1st!! ";
-		else if (rankValue == 2)
+		else if (rank == 2)
 			rankText = "2nd! ";
-		else if (rankValue == 3)
+		else if (rank == 3)
 			rankText = "3rd! ";
 		else
-			rankText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, (object)rank), "th ");
+			rankText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, rank), "th ");
 		if (rank != 0)
 			scoreManager.setScore(difficulty, time);
-		clearTimeText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(rankText, (object)minutes), ":"), secondsText);
+		clearTimeText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(rankText, minutes), ":"), secondsText);
 	}
 
 	public virtual void gameOver()
@@ -184,41 +178,33 @@ public class ManagerScript : MonoBehaviour
 		string url = null;
 		string difficultyName = null;
 		string score = null;
-		string message = null;
-		string hashtag = null;
-		string link = null;
-		message = "GAME CLEAR !!";
-		hashtag = "#DigMines3D #3Dマインスイーパー";
-		link = "https://play.google.com/store/apps/details?id=com.dordavo.digmines3d";
-		int difficulty = RuntimeServices.UnboxInt32(settingsScript.values[(object)"difficulty"]);
-		int value = difficulty;
+		string message = "GAME CLEAR !!";
+		string hashtag = "#DigMines3D #3Dマインスイーパー";
+		string link = "https://play.google.com/store/apps/details?id=com.dordavo.digmines3d";
+		int difficulty = RuntimeServices.UnboxInt32(settingsScript.values["difficulty"]);
 		string mapText;
 		string mineText;
-		if (value == settingsScript.DIFFICULTY_EASY)
+		if (difficulty == settingsScript.DIFFICULTY_EASY)
 			difficultyName = "Easy";
-		else if (value == settingsScript.DIFFICULTY_NORMAL)
+		else if (difficulty == settingsScript.DIFFICULTY_NORMAL)
 			difficultyName = "Normal";
-		else if (value == settingsScript.DIFFICULTY_HARD)
+		else if (difficulty == settingsScript.DIFFICULTY_HARD)
 			difficultyName = "Hard";
-		else if (value == settingsScript.DIFFICULTY_CRAZY)
+		else if (difficulty == settingsScript.DIFFICULTY_CRAZY)
 			difficultyName = "Crazy";
-		else if (value == settingsScript.DIFFICULTY_CUSTOM)
+		else if (difficulty == settingsScript.DIFFICULTY_CUSTOM)
 		{
-			mapText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, settingsScript.values[(object)"map_size"]), "x"), settingsScript.values[(object)"map_size"]), "x"), settingsScript.values[(object)"map_size"]);
-			mineText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, settingsScript.values[(object)"mine_rate"]), "%");
+			mapText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, settingsScript.values["map_size"]), "x"), settingsScript.values["map_size"]), "x"), settingsScript.values["map_size"]);
+			mineText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, settingsScript.values["mine_rate"]), "%");
 			difficultyName = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Custom(", mapText), ", "), mineText), ")");
 		}
-		int time = default(int);
-		time = UnityBuiltins.parseInt(timeText.text);
-		int minutes = default(int);
-		minutes = (int)Mathf.Floor((float)time / 60f);
-		int seconds = default(int);
-		seconds = time % 60;
-		string secondsText = default(string);
-		secondsText = RuntimeServices.op_Addition(string.Empty, (object)seconds);
+		int time = UnityBuiltins.parseInt(timeText.text);
+		int minutes = (int)Mathf.Floor(time / 60f);
+		int seconds = time % 60;
+		string secondsText = RuntimeServices.op_Addition(string.Empty, seconds);
 		if (secondsText.Length == 1)
 			secondsText = RuntimeServices.op_Addition("0", secondsText);
-		score = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Score: ", (object)minutes), ":"), secondsText);
+		score = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Score: ", minutes), ":"), secondsText);
 		url = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(message, " "), score), ", "), difficultyName), " "), hashtag), " "), link);
 		Application.OpenURL(RuntimeServices.op_Addition("http://twitter.com/intent/tweet?text=", WWW.EscapeURL(url)));
 	}

@@ -33,14 +33,14 @@ public class R_mainScript : MonoBehaviour
 		settingsScript = (SettingsScript)UnityEngine.Object.FindObjectOfType(typeof(SettingsScript));
 		scoreManager = (ScoreManagerScript)UnityEngine.Object.FindObjectOfType(typeof(ScoreManagerScript));
 		settingsScript.loadSettings();
-		object difficulty = settingsScript.values[(object)"difficulty"];
-		if (RuntimeServices.EqualityOperator(difficulty, (object)settingsScript.DIFFICULTY_EASY))
+		object difficulty = settingsScript.values["difficulty"];
+		if (RuntimeServices.EqualityOperator(difficulty, settingsScript.DIFFICULTY_EASY))
 			easyToggle.isOn = true;
-		else if (RuntimeServices.EqualityOperator(difficulty, (object)settingsScript.DIFFICULTY_NORMAL))
+		else if (RuntimeServices.EqualityOperator(difficulty, settingsScript.DIFFICULTY_NORMAL))
 			normalToggle.isOn = true;
-		else if (RuntimeServices.EqualityOperator(difficulty, (object)settingsScript.DIFFICULTY_HARD))
+		else if (RuntimeServices.EqualityOperator(difficulty, settingsScript.DIFFICULTY_HARD))
 			hardToggle.isOn = true;
-		else if (RuntimeServices.EqualityOperator(difficulty, (object)settingsScript.DIFFICULTY_CRAZY))
+		else if (RuntimeServices.EqualityOperator(difficulty, settingsScript.DIFFICULTY_CRAZY))
 			crazyToggle.isOn = true;
 	}
 
@@ -68,16 +68,13 @@ public class R_mainScript : MonoBehaviour
 			else if (i == 2)
 				rankText = "3rd ";
 			else
-				rankText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, (object)(i + 1)), "th ");
-			int minutes = default(int);
-			minutes = (int)Mathf.Floor((float)scores[i] / 60f);
-			int seconds = default(int);
-			seconds = scores[i] % 60;
-			string secondsText = default(string);
-			secondsText = RuntimeServices.op_Addition(string.Empty, (object)seconds);
+				rankText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, i + 1), "th ");
+			int minutes = (int)Mathf.Floor(scores[i] / 60f);
+			int seconds = scores[i] % 60;
+			string secondsText = RuntimeServices.op_Addition(string.Empty, seconds);
 			if (secondsText.Length == 1)
 				secondsText = RuntimeServices.op_Addition("0", secondsText);
-			score_texts[i].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(rankText, (object)minutes), ":"), secondsText);
+			score_texts[i].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(rankText, minutes), ":"), secondsText);
 			i++;
 		}
 	}

@@ -45,37 +45,37 @@ public class S_CanvasScript : MonoBehaviour
 
 	public virtual void setMapData(int size, float rate)
 	{
-		mapSize.text = RuntimeServices.op_Addition(string.Empty, (object)size);
-		mineRate.text = RuntimeServices.op_Addition(string.Empty, (object)rate);
+		mapSize.text = RuntimeServices.op_Addition(string.Empty, size);
+		mineRate.text = RuntimeServices.op_Addition(string.Empty, rate);
 	}
 
 	public virtual void viewSettings()
 	{
 		settingsManager.loadSettings();
 		Boo.Lang.Hash values = settingsManager.values;
-		object difficulty = values[(object)"difficulty"];
-		if (RuntimeServices.EqualityOperator(difficulty, (object)settingsManager.DIFFICULTY_CUSTOM))
+		object difficulty = values["difficulty"];
+		if (RuntimeServices.EqualityOperator(difficulty, settingsManager.DIFFICULTY_CUSTOM))
 			difficultyCustom.isOn = true;
-		else if (RuntimeServices.EqualityOperator(difficulty, (object)settingsManager.DIFFICULTY_EASY))
+		else if (RuntimeServices.EqualityOperator(difficulty, settingsManager.DIFFICULTY_EASY))
 			difficultyEasy.isOn = true;
-		else if (RuntimeServices.EqualityOperator(difficulty, (object)settingsManager.DIFFICULTY_NORMAL))
+		else if (RuntimeServices.EqualityOperator(difficulty, settingsManager.DIFFICULTY_NORMAL))
 			difficultyNormal.isOn = true;
-		else if (RuntimeServices.EqualityOperator(difficulty, (object)settingsManager.DIFFICULTY_HARD))
+		else if (RuntimeServices.EqualityOperator(difficulty, settingsManager.DIFFICULTY_HARD))
 			difficultyHard.isOn = true;
-		else if (RuntimeServices.EqualityOperator(difficulty, (object)settingsManager.DIFFICULTY_CRAZY))
+		else if (RuntimeServices.EqualityOperator(difficulty, settingsManager.DIFFICULTY_CRAZY))
 			difficultyCrazy.isOn = true;
 		else
 			difficultyEasy.isOn = true;
-		mapSize.text = RuntimeServices.op_Addition(string.Empty, values[(object)"map_size"]);
-		mineRate.text = RuntimeServices.op_Addition(string.Empty, values[(object)"mine_rate"]);
-		controlLongTapVibration.isOn = RuntimeServices.UnboxBoolean(values[(object)"control_long_tap_vibration"]);
-		controlLongTap.text = RuntimeServices.op_Addition(string.Empty, values[(object)"control_long_tap"]);
-		object flickSensitivity = values[(object)"control_flick_sensitivity"];
-		if (RuntimeServices.EqualityOperator(flickSensitivity, (object)settingsManager.FLICK_SENSITIVITY_SHARP))
+		mapSize.text = RuntimeServices.op_Addition(string.Empty, values["map_size"]);
+		mineRate.text = RuntimeServices.op_Addition(string.Empty, values["mine_rate"]);
+		controlLongTapVibration.isOn = RuntimeServices.UnboxBoolean(values["control_long_tap_vibration"]);
+		controlLongTap.text = RuntimeServices.op_Addition(string.Empty, values["control_long_tap"]);
+		object flickSensitivity = values["control_flick_sensitivity"];
+		if (RuntimeServices.EqualityOperator(flickSensitivity, settingsManager.FLICK_SENSITIVITY_SHARP))
 			controlFlickSensitivitySharp.isOn = true;
-		else if (RuntimeServices.EqualityOperator(flickSensitivity, (object)settingsManager.FLICK_SENSITIVITY_NORMAL))
+		else if (RuntimeServices.EqualityOperator(flickSensitivity, settingsManager.FLICK_SENSITIVITY_NORMAL))
 			controlFlickSensitivityNormal.isOn = true;
-		else if (RuntimeServices.EqualityOperator(flickSensitivity, (object)settingsManager.FLICK_SENSITIVITY_BLUNT))
+		else if (RuntimeServices.EqualityOperator(flickSensitivity, settingsManager.FLICK_SENSITIVITY_BLUNT))
 			controlFlickSensitivityBlunt.isOn = true;
 		else
 			controlFlickSensitivityNormal.isOn = true;
@@ -102,23 +102,23 @@ public class S_CanvasScript : MonoBehaviour
 		Boo.Lang.Hash initialValues = settingsManager.initialValues;
 		if (difficultyEasy.isOn)
 		{
-			size = RuntimeServices.UnboxInt32(initialValues[(object)"easy_map_size"]);
-			rate = RuntimeServices.UnboxSingle(initialValues[(object)"easy_mine_rate"]);
+			size = RuntimeServices.UnboxInt32(initialValues["easy_map_size"]);
+			rate = RuntimeServices.UnboxSingle(initialValues["easy_mine_rate"]);
 		}
 		if (difficultyNormal.isOn)
 		{
-			size = RuntimeServices.UnboxInt32(initialValues[(object)"normal_map_size"]);
-			rate = RuntimeServices.UnboxSingle(initialValues[(object)"normal_mine_rate"]);
+			size = RuntimeServices.UnboxInt32(initialValues["normal_map_size"]);
+			rate = RuntimeServices.UnboxSingle(initialValues["normal_mine_rate"]);
 		}
 		if (difficultyHard.isOn)
 		{
-			size = RuntimeServices.UnboxInt32(initialValues[(object)"hard_map_size"]);
-			rate = RuntimeServices.UnboxSingle(initialValues[(object)"hard_mine_rate"]);
+			size = RuntimeServices.UnboxInt32(initialValues["hard_map_size"]);
+			rate = RuntimeServices.UnboxSingle(initialValues["hard_mine_rate"]);
 		}
 		if (difficultyCrazy.isOn)
 		{
-			size = RuntimeServices.UnboxInt32(initialValues[(object)"crazy_map_size"]);
-			rate = RuntimeServices.UnboxSingle(initialValues[(object)"crazy_mine_rate"]);
+			size = RuntimeServices.UnboxInt32(initialValues["crazy_map_size"]);
+			rate = RuntimeServices.UnboxSingle(initialValues["crazy_mine_rate"]);
 		}
 		if (size > 0 && !(rate <= 0))
 		{
@@ -131,7 +131,7 @@ public class S_CanvasScript : MonoBehaviour
 	{
 		int blocks = default(int);
 		if (mapSize.text.Length > 0)
-			blocks = (int)Mathf.Pow((float)UnityBuiltins.parseInt(mapSize.text), 3f);
+			blocks = (int)Mathf.Pow(UnityBuiltins.parseInt(mapSize.text), 3f);
 		else
 			blocks = 0;
 		int mines = default(int);
@@ -139,20 +139,18 @@ public class S_CanvasScript : MonoBehaviour
 		if (mineRate.text.Length > 0)
 		{
 			rate = UnityBuiltins.parseFloat(mineRate.text) / 100f;
-			mines = (int)Mathf.Round((float)blocks * rate);
+			mines = (int)Mathf.Round(blocks * rate);
 		}
 		else
 			mines = 0;
-		blocksText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", (object)blocks), " blocks)");
-		minesText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", (object)mines), " mines)");
+		blocksText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", blocks), " blocks)");
+		minesText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", mines), " mines)");
 	}
 
 	public virtual void onEndeditCustom()
 	{
-		int size = default(int);
-		float rate = default(float);
-		size = ((mapSize.text.Length <= 0) ? 0 : UnityBuiltins.parseInt(mapSize.text));
-		rate = ((mineRate.text.Length <= 0) ? 0.0f : UnityBuiltins.parseFloat(mineRate.text));
+		int size = ((mapSize.text.Length <= 0) ? 0 : UnityBuiltins.parseInt(mapSize.text));
+		float rate = ((mineRate.text.Length <= 0) ? 0.0f : UnityBuiltins.parseFloat(mineRate.text));
 		if (size < 2)
 			mapSize.text = "2";
 		if (!(rate <= 99f))
@@ -185,14 +183,10 @@ public class S_CanvasScript : MonoBehaviour
 			difficulty = settingsManager.DIFFICULTY_HARD;
 		if (difficultyCrazy.isOn)
 			difficulty = settingsManager.DIFFICULTY_CRAZY;
-		int mapSize2 = default(int);
-		mapSize2 = UnityBuiltins.parseInt(mapSize.text);
-		float mineRate2 = default(float);
-		mineRate2 = UnityBuiltins.parseFloat(mineRate.text);
-		bool longTapVibration = default(bool);
-		longTapVibration = controlLongTapVibration.isOn;
-		int longTap = default(int);
-		longTap = UnityBuiltins.parseInt(controlLongTap.text);
+		int size = UnityBuiltins.parseInt(mapSize.text);
+		float rate = UnityBuiltins.parseFloat(mineRate.text);
+		bool longTapVibration = controlLongTapVibration.isOn;
+		int longTap = UnityBuiltins.parseInt(controlLongTap.text);
 		int flickSensitivity = default(int);
 		if (controlFlickSensitivitySharp.isOn)
 			flickSensitivity = settingsManager.FLICK_SENSITIVITY_SHARP;
@@ -201,12 +195,12 @@ public class S_CanvasScript : MonoBehaviour
 		if (controlFlickSensitivityBlunt.isOn)
 			flickSensitivity = settingsManager.FLICK_SENSITIVITY_BLUNT;
 		PlayerPrefs.SetInt("difficulty", difficulty);
-		PlayerPrefs.SetInt("map_size", mapSize2);
-		PlayerPrefs.SetFloat("mine_rate", mineRate2);
+		PlayerPrefs.SetInt("map_size", size);
+		PlayerPrefs.SetFloat("mine_rate", rate);
 		if (difficultyCustom.isOn)
 		{
-			PlayerPrefs.SetInt("custom_map_size", mapSize2);
-			PlayerPrefs.SetFloat("custom_mine_rate", mineRate2);
+			PlayerPrefs.SetInt("custom_map_size", size);
+			PlayerPrefs.SetFloat("custom_mine_rate", rate);
 		}
 		PlayerPrefs.SetInt("control_long_tap_vibration", (!longTapVibration) ? 0 : 1);
 		PlayerPrefs.SetInt("control_long_tap", longTap);
