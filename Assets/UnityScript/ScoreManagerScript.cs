@@ -33,11 +33,9 @@ public class ScoreManagerScript : MonoBehaviour
         {
             return 0;
         }
-        int[] scoreValues;
-        scoreValues = this.getScoreValues(difficulty);
+        int[] scoreValues = this.getScoreValues(difficulty);
         int index;
-        int ranking;
-        ranking = 0;
+        int ranking = 0;
         for (index = 0; index < this.MAX_SCORES_SIZE; ++index)
         {
             if (scoreValues[index] >= score)
@@ -55,10 +53,8 @@ public class ScoreManagerScript : MonoBehaviour
         {
             return;
         }
-        int[] scoreValues;
-        scoreValues = this.getScoreValues(difficulty);
-        int[] scores;
-        scores = new int[this.MAX_SCORES_SIZE];
+        int[] scoreValues = this.getScoreValues(difficulty);
+        int[] scores = new int[this.MAX_SCORES_SIZE];
         int index;
         if (this.isHighScore(difficulty, score))
         {
@@ -77,10 +73,8 @@ public class ScoreManagerScript : MonoBehaviour
         {
             return;
         }
-        int[] scoreValues;
-        scoreValues = this.getScoreValues(difficulty);
-        int[] scores;
-        scores = new int[this.MAX_SCORES_SIZE];
+        int[] scoreValues = this.getScoreValues(difficulty);
+        int[] scores = new int[this.MAX_SCORES_SIZE];
         int index;
         for (index = 0; index < this.MAX_SCORES_SIZE; ++index)
         {
@@ -104,8 +98,7 @@ public class ScoreManagerScript : MonoBehaviour
         {
             return new int[this.MAX_SCORES_SIZE];
         }
-        int[] returnValues;
-        returnValues = new int[this.MAX_SCORES_SIZE];
+        int[] returnValues = new int[this.MAX_SCORES_SIZE];
         string str = null;
         string[] items;
         int index;
@@ -130,10 +123,8 @@ public class ScoreManagerScript : MonoBehaviour
 
     private void writeScoreValues(int difficulty, int[] scores)
     {
-        int arrLength;
-        arrLength = scores.Length;
-        string text;
-        text = string.Empty;
+        int arrLength = scores.Length;
+        string text = string.Empty;
         int index;
         if (arrLength > this.MAX_SCORES_SIZE)
         {

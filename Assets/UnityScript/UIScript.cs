@@ -25,12 +25,9 @@ public class UIScript : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        float width;
-        width = Screen.width;
-        float height;
-        height = Screen.height;
-        float size;
-        size = width / 100f;
+        float width = Screen.width;
+        float height = Screen.height;
+        float size = width / 100f;
         float buttonSize = 15;
         float spacing = 5;
         float left = 12.5f;
@@ -59,9 +56,8 @@ public class UIScript : MonoBehaviour
         }
         if (GUI.RepeatButton(new Rect((left + (buttonSize + spacing) * 3) * size, top, buttonSize * size, buttonSize * size), string.Empty, this.zrotate180_style))
         {
-            GameObject blocks;
-            blocks = GameObject.Find("Blocks");
-            blocks.transform.Rotate(new Vector3((float)0, (float)0, (float)180) * Time.deltaTime, Space.World);
+            GameObject blocks = GameObject.Find("Blocks");
+            blocks.transform.Rotate(new Vector3(0, 0, 180) * Time.deltaTime, Space.World);
         }
     }
 

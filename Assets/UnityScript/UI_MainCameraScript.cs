@@ -17,7 +17,7 @@ public class UI_MainCameraScript : MonoBehaviour
         float distance;
         distance = Mathf.Abs(this.GetComponent<Camera>().transform.position.z) - Mathf.Abs(canvas.position.z);
         float fieldOfView;
-        fieldOfView = Mathf.Atan2(halfWidth, distance) * 57.29578f * 2;
+        fieldOfView = Mathf.Atan2(halfWidth, distance) * Mathf.Rad2Deg * 2;
         fieldOfView *= height / width;
     }
 
