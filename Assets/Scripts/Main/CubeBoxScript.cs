@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
 
-using Object = UnityEngine.Object; //Fix Declared Object (UnityEngine.Object) Ambiguousrity
+using Object = UnityEngine.Object;
 
 [Serializable]
 public class CubeBoxScript : MonoBehaviour
@@ -167,8 +167,7 @@ public class CubeBoxScript : MonoBehaviour
 	{
 		logging ("start Update()", 4);
 		if (manager.timer_status == manager.TIMER_STATUS_START) {
-			int time = default(int);
-			time = Mathf.FloorToInt (Time.time - manager.timer_origin);
+			int time = Mathf.FloorToInt (Time.time - manager.timer_origin);
 			timeText.text = string.Empty + time;
 		}
 		if (mouse_emu && Input.touchCount == 0) {
@@ -723,8 +722,7 @@ public class CubeBoxScript : MonoBehaviour
 	public virtual void makeMap (int sx, int sy, int sz)
 	{
 		logging ("makeMap(" + sx + "," + sy + "," + sz + ")", 2);
-		int[,,] fmap = null;
-		fmap = (int[,,])System.Array.CreateInstance (typeof(int), new int[]{map_size, map_size, map_size});
+		int[,,] fmap = new int[map_size, map_size, map_size];
 		int x = default(int);
 		int y = default(int);
 		int z = default(int);
@@ -832,7 +830,7 @@ public class CubeBoxScript : MonoBehaviour
 		else
 			logging ("map is null", 1);
 		if (recursion) {
-			Vector3 pos = new Vector3 ((float)x, (float)y, (float)z);
+			Vector3 pos = new Vector3 (x, y, z);
 			if (!autoOpenQueue.Contains (pos)) {
 				logging ("Enqueue to autoOpenQueue", 1);
 				autoOpenQueue.Enqueue (pos);
@@ -1074,11 +1072,11 @@ public class CubeBoxScript : MonoBehaviour
 	public virtual Vector3 getBlockPosition (GameObject block)
 	{
 		logging ("getBlockPosition(block)", 2);
-		string[] xyz = block.name.Split ("," [0]);
+		string[] xyz = block.name.Split (',');
 		int x = int.Parse (xyz [0]);
 		int y = int.Parse (xyz [1]);
 		int z = int.Parse (xyz [2]);
-		return new Vector3 ((float)x, (float)y, (float)z);
+		return new Vector3 (x, y, z);
 	}
 	public virtual GameObject getBlockAt (int x, int y, int z)
 	{
