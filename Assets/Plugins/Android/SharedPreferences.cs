@@ -26,15 +26,15 @@ public class SharedPreferences : MonoBehaviour
 		}
 
 		AndroidJavaClass activityClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject activityCounter = activityClass.GetStatic<AndroidJavaObject> ("currentActivity");
+		AndroidJavaObject currentActivity = activityClass.GetStatic<AndroidJavaObject> ("currentActivity");
 	 
 		AndroidJavaClass preferenceClass = new AndroidJavaClass ("android.preference.PreferenceManager");
             
-		prefs = preferenceClass.CallStatic<AndroidJavaObject> ("getDefaultSharedPreferences", activityCounter);
+		prefs = preferenceClass.CallStatic<AndroidJavaObject> ("getDefaultSharedPreferences", currentActivity);
 		prefsEditor = prefs.Call<AndroidJavaObject> ("edit"); 
 		
 		activityClass.Dispose ();
-		activityCounter.Dispose ();
+		currentActivity.Dispose ();
 		preferenceClass.Dispose ();
 	}
 
