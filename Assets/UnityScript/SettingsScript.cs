@@ -37,8 +37,8 @@ public class SettingsScript : MonoBehaviour
 
     public virtual void loadSettings()
     {
-        int mapSize;
-        float mineRate;
+        int defaultMapSize;
+        float defaultMineRate;
         int difficulty;
         int map_size;
         float mine_rate;
@@ -55,34 +55,34 @@ public class SettingsScript : MonoBehaviour
         }
         if (difficulty == this.DIFFICULTY_CUSTOM || difficulty == this.DIFFICULTY_EASY)
         {
-            mapSize = RuntimeServices.UnboxInt32(this.initialValues["easy_map_size"]);
-            mineRate = RuntimeServices.UnboxSingle(this.initialValues["easy_mine_rate"]);
+            defaultMapSize = RuntimeServices.UnboxInt32(this.initialValues["easy_map_size"]);
+            defaultMineRate = RuntimeServices.UnboxSingle(this.initialValues["easy_mine_rate"]);
         }
         else
         {
             if (difficulty == this.DIFFICULTY_NORMAL)
             {
-                mapSize = RuntimeServices.UnboxInt32(this.initialValues["normal_map_size"]);
-                mineRate = RuntimeServices.UnboxSingle(this.initialValues["normal_mine_rate"]);
+                defaultMapSize = RuntimeServices.UnboxInt32(this.initialValues["normal_map_size"]);
+                defaultMineRate = RuntimeServices.UnboxSingle(this.initialValues["normal_mine_rate"]);
             }
             else
             {
                 if (difficulty == this.DIFFICULTY_HARD)
                 {
-                    mapSize = RuntimeServices.UnboxInt32(this.initialValues["hard_map_size"]);
-                    mineRate = RuntimeServices.UnboxSingle(this.initialValues["hard_mine_rate"]);
+                    defaultMapSize = RuntimeServices.UnboxInt32(this.initialValues["hard_map_size"]);
+                    defaultMineRate = RuntimeServices.UnboxSingle(this.initialValues["hard_mine_rate"]);
                 }
                 else
                 {
                     if (difficulty == this.DIFFICULTY_CRAZY)
                     {
-                        mapSize = RuntimeServices.UnboxInt32(this.initialValues["crazy_map_size"]);
-                        mineRate = RuntimeServices.UnboxSingle(this.initialValues["crazy_mine_rate"]);
+                        defaultMapSize = RuntimeServices.UnboxInt32(this.initialValues["crazy_map_size"]);
+                        defaultMineRate = RuntimeServices.UnboxSingle(this.initialValues["crazy_mine_rate"]);
                     }
                     else
                     {
-                        mapSize = RuntimeServices.UnboxInt32(this.initialValues["easy_map_size"]);
-                        mineRate = RuntimeServices.UnboxSingle(this.initialValues["easy_mine_rate"]);
+                        defaultMapSize = RuntimeServices.UnboxInt32(this.initialValues["easy_map_size"]);
+                        defaultMineRate = RuntimeServices.UnboxSingle(this.initialValues["easy_mine_rate"]);
                     }
                 }
             }
@@ -103,7 +103,7 @@ public class SettingsScript : MonoBehaviour
             }
             else
             {
-                map_size = mapSize;
+                map_size = defaultMapSize;
             }
         }
         if (difficulty == this.DIFFICULTY_CUSTOM && PlayerPrefs.HasKey("custom_mine_rate"))
@@ -122,7 +122,7 @@ public class SettingsScript : MonoBehaviour
             }
             else
             {
-                mine_rate = mineRate;
+                mine_rate = defaultMineRate;
             }
         }
         if (PlayerPrefs.HasKey("control_long_tap_vibration"))
