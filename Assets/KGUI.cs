@@ -236,7 +236,7 @@ public partial class KGUI : MonoBehaviour
                 a = KGUI.hexToDec(hex.Substring(6, 1)) * 16;
                 a = a + KGUI.hexToDec(hex.Substring(7, 1)) * 1;
             }
-            q = new Color(r, g, b, a) / 256;
+            q = new Color(r, g, b, a) / 255;
         }
         return q;
     }
@@ -993,6 +993,7 @@ public partial class KGUI : MonoBehaviour
 
 		public override void init()
 		{
+			base.init();
 			this.onClickFunction = new ActionCallable(
 				() => {}
 			);

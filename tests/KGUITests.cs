@@ -25,8 +25,8 @@ public class KGUITests
 	[Fact]
 	public void HexColoursReadWithOrWithoutAlphaAndATooShortOneIsClear()
 	{
-		Assert.Equal(new Color(255, 128, 0, 255) / 256, KGUI.getColorByHex("#FF8000"));
-		Assert.Equal(new Color(255, 128, 10, 128) / 256, KGUI.getColorByHex("ff800a80"));
+		Assert.Equal(new Color(1, 128 / 255f, 0, 1), KGUI.getColorByHex("#FF8000"));
+		Assert.Equal(new Color(255, 128, 10, 128) / 255, KGUI.getColorByHex("ff800a80"));
 		Assert.Equal(new Color(0, 0, 0, 0), KGUI.getColorByHex("#FFF"));
 	}
 
@@ -69,5 +69,13 @@ public class KGUITests
 		Assert.Contains("\"typed ab\"", g.Run("click 100 280", "keys ab", "show"));
 		Assert.Contains("\"typed ab\"", g.Run("click 100 360", "show"));
 		Assert.Contains("\"slider 5\"", g.Run("click 534 1050", "show"));
+	}
+
+	[Fact]
+	public void AButtonWhoseValueChangesTakesItWithoutAChangeCallback()
+	{
+		KGUI.KButton button = new KGUI.KButton("b", new Hash());
+		button.value = true;
+		button.checkChange();
 	}
 }

@@ -30,9 +30,9 @@ public class SharedPreferencesTests
 		SharedPreferences.init();
 		SharedPreferences.putInt("off_android", 7);
 		Assert.False(SharedPreferences.contains("off_android"));
-		Assert.Equal(0, SharedPreferences.getInt("off_android", 7));
-		Assert.False(SharedPreferences.getBoolean("off_android", true));
-		Assert.Null(SharedPreferences.getString("off_android", "x"));
+		Assert.Equal(7, SharedPreferences.getInt("off_android", 7));
+		Assert.True(SharedPreferences.getBoolean("off_android", true));
+		Assert.Equal("x", SharedPreferences.getString("off_android", "x"));
 		Application.platform = RuntimePlatform.Android;
 		SharedPreferences.init();
 		Assert.False(SharedPreferences.contains("off_android"));

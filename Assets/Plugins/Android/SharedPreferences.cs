@@ -56,7 +56,7 @@ public class SharedPreferences : MonoBehaviour
 	public static bool getBoolean (string key, bool defValue)
 	{
 		if (!isAndroid)
-			return false;
+			return defValue;
 		return prefs.Call<bool> ("getBoolean", key, defValue);
 	}
 
@@ -71,7 +71,7 @@ public class SharedPreferences : MonoBehaviour
 	public static int getInt (string key, int defValue)
 	{
 		if (!isAndroid)
-			return 0;
+			return defValue;
 		return prefs.Call<int> ("getInt", key, defValue);
 	} 
 
@@ -86,7 +86,7 @@ public class SharedPreferences : MonoBehaviour
 	public static float getFloat (string key, float defValue)
 	{
 		if (!isAndroid)
-			return 0;
+			return defValue;
 		return prefs.Call<float> ("getFloat", key, defValue);
 	} 
 
@@ -101,7 +101,7 @@ public class SharedPreferences : MonoBehaviour
 	public static long getLong (string key, long defValue)
 	{
 		if (!isAndroid)
-			return 0L;
+			return defValue;
 		return prefs.Call<long> ("getLong", key, defValue);
 	} 
 
@@ -116,7 +116,7 @@ public class SharedPreferences : MonoBehaviour
 	public static string getString (string key, string defValue)
 	{
 		if (!isAndroid)
-			return null;
+			return defValue;
 		return prefs.Call<string> ("getString", key, defValue);
 	} 
 
