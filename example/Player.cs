@@ -37,7 +37,7 @@ public static class Player
 				Engine.MouseUp(0);
 				break;
 			case "keys":
-				Engine.Keys(line.Trim().Substring(5));
+				Engine.Keys(words.Length > 1 ? line.Trim().Substring(5) : "");
 				break;
 			case "touch":
 				Touch(line);

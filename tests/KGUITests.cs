@@ -66,7 +66,7 @@ public class KGUITests
 	{
 		Game g = new Game("KGUI");
 		Assert.Contains("GUI Label (36, 64, 648, 40) \"Sound True\"", g.Run("click 100 220", "show"));
-		Assert.Contains("\"typed ab\"", g.Run("click 100 280", "keys ab", "show"));
+		Assert.Contains("\"typed ab\"", g.Run("click 100 280", "keys", "keys ab", "show"));
 		Assert.Contains("\"typed ab\"", g.Run("click 100 360", "show"));
 		Assert.Contains("\"slider 5\"", g.Run("click 534 1050", "show"));
 	}
