@@ -90,6 +90,7 @@ public class MainTests
 		Assert.Equal("Text Mines \"16\"", g.Shown("Text Mines"));
 		Assert.Equal("Text MapInfo \"4x4x4 (25%)\"", g.Shown("Text MapInfo"));
 		Assert.Equal("Text Time \"---\"", g.Shown("Text Time"));
+		Assert.Equal(Mathf.Atan2(360, 0) * Mathf.Rad2Deg * 2 * 1280 / 720, GameObject.Find("UI Camera").GetComponent<Camera>().fieldOfView, 3);
 		g = new Game("Main", "difficulty", 2, "map_size", 2, "mine_rate", 99f);
 		Assert.Equal("Text Mines \"7\"", g.Shown("Text Mines"));
 		g.Do("click", 1, 1, 0);
@@ -228,11 +229,13 @@ public class MainTests
 		Game g = Board(b => b.Do("click", 2, 2, 0) != null && b.Run("wait 2") != null && Front(b, 2, "NumberBlock").Count >= 3);
 		List<int[]> n = Front(g, 2, "NumberBlock");
 		g.Do("rclick", n[0][0], n[0][1], 0);
+		g.Do("rclick", n[0][0], n[0][1], 0);
 		g.Tap(n[1][0], n[1][1], 0);
 		g.Tap(n[1][0], n[1][1], 0);
 		Assert.Equal(new[] { -1, -1 }, new[] { g.At(n[0][0], n[0][1], 0), g.At(n[1][0], n[1][1], 0) });
 		g.Run("wait 1");
 		Assert.Equal(new string[] { null, null }, new[] { g.Tag(n[0][0], n[0][1], 0), g.Tag(n[1][0], n[1][1], 0) });
+		Assert.Equal(30, Application.targetFrameRate);
 		string p = g.Point(n[2][0], n[2][1], 0), name = n[2][0] + "," + n[2][1] + ",0";
 		Assert.Contains("vibrate 25 ms", g.Run("touch began " + p, "wait 0.3", "touch ended " + p));
 		Assert.Contains(" SelectedNumberBlock " + Faces(g.cube.map, n[2], "selected "), g.Blocks()[name]);
@@ -280,6 +283,9 @@ public class MainTests
 		float fov = cam.fieldOfView;
 		g.Run("click 432 1204", "touch began 360 200", "touch moved 360 240", "touch moved 360 300", "touch ended 360 300");
 		Assert.Equal(fov - 3, cam.fieldOfView, 3);
+		g = new Game("Main");
+		g.Run("touch began 300 600", "touch moved 340 640", "touch moved 380 680", "touch ended 380 680");
+		Assert.NotEqual(g.Point(0, 0, 0), g.Point(0, 0, 0));
 	}
 
 	[Fact]
@@ -292,6 +298,19 @@ public class MainTests
 		g.Run("touch began 260 500 460 500", "touch moved 260 480 460 520", "touch moved 250 450 470 550", "touch moved 240 400 480 600", "touch ended 240 400 480 600");
 		Assert.NotEqual(p, g.Point(0, 0, 0));
 		Assert.True(cam.fieldOfView < fov - 5);
+		g = new Game("Main");
+		g.Run("touch began 370 400 350 900", "touch moved 350 400 370 900", "touch moved 340 400 380 900");
+		p = g.Point(0, 0, 0);
+		g.Run("touch ended 340 400 380 900");
+		g = new Game("Main");
+		g.Run("touch began 350 900 370 400", "touch moved 370 900 350 400", "touch moved 380 900 340 400");
+		string acrossTheSeam = g.Point(0, 0, 0);
+		g.Run("touch ended 380 900 340 400");
+		Assert.Equal(p, acrossTheSeam);
+		g = new Game("Main");
+		cam = GameObject.Find("Main Camera").GetComponent<Camera>();
+		g.Run("touch began 300 600 500 600", "touch moved 400 600 600 600", "touch moved 500 600 700 600", "touch ended 500 600 700 600");
+		Assert.Equal(new Vector3(-2, 0, -10).ToString(), cam.transform.position.ToString());
 		g = new Game("Main");
 		g.Run("down 576 1204", "wait 1", "up");
 		string[] xy = g.Point(0, 0, 0).Split(' ');

@@ -52,6 +52,7 @@ public class SettingsTests
 		Assert.Contains("InputField MapSize \"10\" (not interactable)", shown);
 		Assert.Contains("InputField LongTap \"300\"", shown);
 		Assert.Contains("Text MinesText \"(200 mines)\"", shown);
+		Assert.Equal(Mathf.Atan2(360, 10) * Mathf.Rad2Deg * 2 * 1280 / 720, GameObject.Find("Main Camera").GetComponent<Camera>().fieldOfView, 3);
 		Assert.Equal("MapSize is not interactable", g.Run("type MapSize 3").Trim());
 		g.Run("toggle DifficultyNormal");
 		Assert.Equal("Toggle DifficultyHard off", g.Shown("Toggle DifficultyHard"));

@@ -19,6 +19,7 @@ public class UI_MainCameraScript : MonoBehaviour
         float fieldOfView;
         fieldOfView = Mathf.Atan2(halfWidth, distance) * Mathf.Rad2Deg * 2;
         fieldOfView *= height / width;
+        this.GetComponent<Camera>().fieldOfView = fieldOfView;
     }
 
     public virtual void Main()

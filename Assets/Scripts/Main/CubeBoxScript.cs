@@ -257,7 +257,9 @@ public class CubeBoxScript : MonoBehaviour
 		if (destroy_queue.Count > 0) {
 			for (int i = 0; i < destroy_queue.Count; i ++) {
 				GameObject block = destroy_queue [i] as GameObject;
-				if (block != null && block.GetComponent<Animation>() != null) {
+				if (block == null)
+					destroy_queue.RemoveAt (i);
+				else if (block.GetComponent<Animation>() != null) {
 					if (!block.GetComponent<Animation>().isPlaying) {
 						logging ("Queue destroy. i: " + i + ", block.tag: " + block.tag);
 						destroyBlock (block);
@@ -284,7 +286,7 @@ public class CubeBoxScript : MonoBehaviour
 				fling_energy.y = 0;
 			if (Mathf.Abs (fling_energy.z) <= 0.5f)
 				fling_energy.z = 0;
-			if (fling_energy.x + fling_energy.y + fling_energy.z == 0)
+			if (fling_energy.x == 0 && fling_energy.y == 0 && fling_energy.z == 0)
 				fling_flag = false;
 		}
 		
@@ -488,7 +490,7 @@ public class CubeBoxScript : MonoBehaviour
 				if (touch1.phase == TouchPhase.Moved || touch2.phase == TouchPhase.Moved) {
 					float delta_angle = angle - last_angle;
 					if (Mathf.Abs (delta_angle) > 180)
-						delta_angle = 360 - Mathf.Abs (delta_angle);
+						delta_angle = delta_angle > 0 ? delta_angle - 360 : delta_angle + 360;
 					if (z_rotate_flag) {
 						rotate3 = new Vector3 (0, 0, 0);
 						rotate3.z = delta_angle * -1 * Z_ROTATE_POWER_RATE;
@@ -521,6 +523,9 @@ public class CubeBoxScript : MonoBehaviour
 						cam.transform.Translate (new Vector3 (average_delta_pos.x, average_delta_pos.y, 0) * CAMERA_XY_TRANSLATE_POWER_RATE);
 						last_double_pos [0] = touch1.position;
 						last_double_pos [1] = touch2.position;
+					} else {
+						if (((double_pos_delta [0] + double_pos_delta [1]) / 2).magnitude > CAMERA_XY_TRANSLATE_THRESHOLD)
+							move_flag = true;
 					}
 				}
 				if (touch1.phase == TouchPhase.Ended || touch2.phase == TouchPhase.Ended) {
