@@ -36,6 +36,6 @@ public static class Program
 		Console.WriteLine("on Android: contains " + key + ": " + SharedPreferences.contains(key) + ", getString: " + SharedPreferences.getString(key, "(default)"));
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		SharedPreferences.init();
-		Console.WriteLine("off Android: contains " + key + ": " + SharedPreferences.contains(key) + ", getString: " + (SharedPreferences.getString(key, "(default)") ?? "null"));
+		Console.WriteLine("off Android: contains " + key + ": " + SharedPreferences.contains(key) + ", getString: " + SharedPreferences.getString(key, "(default)"));
 	}
 }
